@@ -56,8 +56,6 @@ public class sistema : MonoBehaviour {
 
 	public void reiniciarNivel(){
 		StartCoroutine (camaraEnd ());
-
-		SceneManager.LoadScene (nivel);
 	}
 
 	public void siguienteNivel() {
