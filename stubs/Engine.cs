@@ -47,7 +47,9 @@ namespace UnityEngine {
 			return default (T);
 		}
 
+		// An unloaded object gets no messages.
 		public void SendMessage (string methodName, object value = null) {
+			if (destroyed) return;
 			foreach (Component c in components.ToArray ()) if (c is MonoBehaviour b) b.Call (methodName, value);
 		}
 
