@@ -71,11 +71,6 @@ public class drag : MonoBehaviour
     void OnMouseDown()
     {
         interseccion = Vector3.Distance(transform.position, Camera.main.transform.position);
-        // Pressing a piece clears levelCompleted, which lets Update and OnMouseUp act again.
-        if(playController.GetComponent<PlayController>().levelCompleted == true)
-        {
-            playController.GetComponent<PlayController>().levelCompleted = false;
-        }
     }
 
     void OnMouseUp()
@@ -101,8 +96,9 @@ public class drag : MonoBehaviour
     {
         if (!playController.GetComponent<PlayController>().levelCompleted)
         {
-            // Start sets the target from the current angle; each tap adds 90 with no wrap.
-            if (giroDeseado > 0)
+            // Start sets the target from the current angle; each tap adds 90 with no wrap. A hint's
+            // reset may set it back to 0, which still turns the piece.
+            if (giroDeseado >= 0)
             {
                 girarPieza();
             }

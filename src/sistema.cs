@@ -59,12 +59,13 @@ public class sistema : MonoBehaviour {
 	}
 
 	public void siguienteNivel() {
-		// Saved episode and level only ever rise, each compared on its own. int.Parse throws on
-		// empty or non-numeric fields.
+		// Saved progress only ever rises: a later episode saves its level too, the same episode only
+		// a higher level. int.Parse throws on empty or non-numeric fields.
 		if (PlayerPrefs.GetInt ("episodio") < int.Parse (episodioSiguiente)) {
 			PlayerPrefs.SetInt ("episodio", int.Parse (episodioSiguiente));
+			PlayerPrefs.SetInt ("nivel", int.Parse (nivelSiguiente));
 		}
-		if (PlayerPrefs.GetInt ("nivel") < int.Parse (nivelSiguiente)) {
+		if (PlayerPrefs.GetInt ("episodio") == int.Parse (episodioSiguiente) && PlayerPrefs.GetInt ("nivel") < int.Parse (nivelSiguiente)) {
 			PlayerPrefs.SetInt ("nivel", int.Parse (nivelSiguiente));
 		}
 		// Scene names follow "<episode>_<level>".

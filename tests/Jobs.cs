@@ -36,9 +36,12 @@ public class Jobs {
 		AudioSource sonido = nivel.play.GetComponent<AudioSource> ();
 		Assert.True (sonido.isPlaying && sonido.clip == nivel.play.audioLevelComplete);
 		Assert.False (nivel.play.levelCompletedModal.activeSelf);
+		// A press on a piece during the zoom neither completes the level again nor offsets the dialog.
+		nivel.piezas[0].SendMessage ("OnMouseDown");
 		nivel.Frames (600);
 		Assert.InRange (nivel.camara.orthographicSize, 4f, 4.01f);
 		Assert.True (nivel.play.levelCompletedModal.activeSelf);
+		Assert.Equal (Vector3.zero, nivel.play.levelCompletedModal.transform.position);
 		Assert.Equal (0.8f, nivel.play.levelCompletedModal.GetComponent<CanvasRenderer> ().GetAlpha ());
 	}
 
@@ -261,6 +264,13 @@ public class Jobs {
 		s.siguienteNivel ();
 		Assert.Equal (new[] { 1, 4 }, new[] { PlayerPrefs.GetInt ("episodio"), PlayerPrefs.GetInt ("nivel") });
 		Assert.Equal ("1_4", Escena ());
+		// The last level of an episode leads to level 1 of the next, which starts its level count again.
+		s.nivelSiguiente = "10";
+		s.siguienteNivel ();
+		s.episodioSiguiente = "2";
+		s.nivelSiguiente = "1";
+		s.siguienteNivel ();
+		Assert.Equal (new[] { 2, 1 }, new[] { PlayerPrefs.GetInt ("episodio"), PlayerPrefs.GetInt ("nivel") });
 		Sistema ().salirMenu ();
 		Assert.Equal ("Galeria", Escena ());
 		Sistema ().reiniciarNivel ();
