@@ -40,7 +40,7 @@ public class PlayController : MonoBehaviour {
 		StartCoroutine (gameCameraStart ());
 		movablePieces = GameObject.Find ("Movable");
 		hintCounter = 0;
-		audioPlayer = this.gameObject.AddComponent(typeof (AudioSource)) as AudioSource;
+		audioPlayer = this.gameObject.AddComponent<AudioSource> ();
 	}
 
 	void Update () {
@@ -170,7 +170,6 @@ public class PlayController : MonoBehaviour {
 		float velocidadFade = Time.deltaTime / 0.2f;
 		Vector3 originalPos = objeto.gameObject.transform.position;
 		for (float i = 0.8f; i > 0f; i -= velocidadFade) {
-			Vector3 pos = objeto.gameObject.transform.position;
 			objeto.gameObject.GetComponent<CanvasRenderer> ().SetAlpha (i);
 			objeto.gameObject.transform.position = new Vector3 (originalPos.x, originalPos.y + 30 - i * 30, originalPos.z);
 			yield return null;
@@ -189,7 +188,6 @@ public class PlayController : MonoBehaviour {
 		Vector3 originalPos = objeto.gameObject.transform.position;
 		objeto.gameObject.SetActive (true);
 		for (float i = 0f; i < 0.8f; i += velocidadFade) {
-			Vector3 pos = objeto.gameObject.transform.position;
 			objeto.gameObject.GetComponent<CanvasRenderer> ().SetAlpha (i);
 			objeto.gameObject.transform.position = new Vector3 (originalPos.x, originalPos.y - 30 + i * 30, originalPos.z);
 			yield return null;
@@ -199,10 +197,9 @@ public class PlayController : MonoBehaviour {
 	}
 
 	IEnumerator gameCameraIn() {
-		float actualSize = gameCamera.orthographicSize;
 		// Zooms toward size 4. A click during the zoom shows the dialog early. Once it is active,
 		// Update sets isModal and later clicks start no more fades.
-		for (float i = actualSize; i > 4f; i -= Time.deltaTime / 8) {
+		for (float i = gameCamera.orthographicSize; i > 4f; i -= Time.deltaTime / 8) {
 			gameCamera.orthographicSize = i;
 			if (Input.GetMouseButtonDown (0) && levelCompleted && !isModal) {
 				StartCoroutine (fadeIn (levelCompletedModal));

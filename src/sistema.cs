@@ -90,8 +90,7 @@ public class sistema : MonoBehaviour {
 	}
 
 	IEnumerator camaraIn() {
-		float actualSize = camara.orthographicSize;
-		for (float i = actualSize; i < 10f; i += Time.deltaTime / 2) {
+		for (float i = camara.orthographicSize; i < 10f; i += Time.deltaTime / 2) {
 			camara.orthographicSize = i;
 			yield return null;
 		}
