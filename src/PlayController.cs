@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 /// it.
 /// </summary>
 public class PlayController : MonoBehaviour {
-	private GameObject[] list;
+	private GameObject[] buildableCells;
 	public static PlayController sharedInstance;
 	public int chapter;
 	public int level;
@@ -36,7 +36,7 @@ public class PlayController : MonoBehaviour {
 
 	void Start () {
 		//variables privadas
-		list = GameObject.FindGameObjectsWithTag ("celda_construible");
+		buildableCells = GameObject.FindGameObjectsWithTag ("celda_construible");
 		StartCoroutine (gameCameraStart ());
 		movablePieces = GameObject.Find ("Movable");
 		hintCounter = 0;
@@ -69,7 +69,7 @@ public class PlayController : MonoBehaviour {
 		// level.
 		if (!levelCompleted) {
 			bool allFilled = true;
-			foreach (GameObject celda in list) {
+			foreach (GameObject celda in buildableCells) {
 				if (celda.GetComponent<celda> ().ocupada == false) {
 					allFilled = false;
 				}
