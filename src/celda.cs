@@ -27,10 +27,10 @@ public class celda : MonoBehaviour
 
     IEnumerator fadeIn()
 	{
-        // Each cell gets its own duration: i covers 1.5 at 100/variable per second, so variable
+        // Each cell gets its own duration: i covers 1.5 at 100/duracion per second, so duracion
         // 150 takes 2.25 s.
-        int variable = Random.Range(100, 200);
-        for (float i = -0.5f; i < 1f; i += Time.deltaTime * 100 / variable)
+        int duracion = Random.Range(100, 200);
+        for (float i = -0.5f; i < 1f; i += Time.deltaTime * 100 / duracion)
         {
             if (i > 1)
             {

@@ -269,8 +269,8 @@ public class drag : MonoBehaviour
 
     IEnumerator fadeIn()
     {
-        int variable = Random.Range(200, 400);
-        for (float i = -1f; i < 0; i += Time.deltaTime * 100 / variable)
+        int duracion = Random.Range(200, 400);
+        for (float i = -1f; i < 0; i += Time.deltaTime * 100 / duracion)
         {
             if (i > 1)
             {
