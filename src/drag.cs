@@ -257,7 +257,7 @@ public class drag : MonoBehaviour
     {
         
         Quaternion desiredRotation = Quaternion.Euler(transform.eulerAngles.x, giroDeseado, transform.eulerAngles.z);
-        transform.rotation = Quaternion.Lerp(transform.rotation, desiredRotation, Time.deltaTime * 40);
+        transform.rotation = Quaternion.Lerp(transform.rotation, desiredRotation, Time.deltaTime * damping);
     }
 
     public void resetPieza()
